@@ -11,9 +11,6 @@ using InscryptionAPI.Card;
 using InscryptionAPI.Guid;
 using InscryptionAPI.Helpers;
 using InscryptionAPI.Helpers.Extensions;
-using InscryptionAPI.Nodes;
-using InscryptionAPI.Saves;
-using InscryptionAPI.Encounters;
 using Infiniscryption.PackManagement;
 using SpritesheetAPI;
 
@@ -200,6 +197,7 @@ namespace GenshinMod
 			AddleishenQ();
 			Addxingqiu();
 			AddxingqiuQ();
+			CreatePack();
 			RegisterPortrait.Add("GenshinMod_leishen", "leishen_Spritesheet.png", 24, 89, false, 0f);
 			Register.Add("GenshinMod_leishenE", "leishen_SpritesheetE.png", 33, 40, false, 1f);
 			Register.Add("GenshinMod_leishenQ", "leishen_SpritesheetQ.png", 12, 40, false, 1f);

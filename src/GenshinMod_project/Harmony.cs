@@ -1,5 +1,7 @@
+using System.Linq;
 using DiskCardGame;
 using HarmonyLib;
+using UnityEngine;
 using InscryptionAPI.Helpers.Extensions;
 
 namespace GenshinMod
@@ -31,6 +33,20 @@ namespace GenshinMod
             if (damage < 0)
             {
                 damage = 0;
+            }
+        }
+    }
+
+    // 护盾图标显示层数：Shield_1 到 Shield_9
+    [HarmonyPatch(typeof(AbilityIconInteractable), "LoadIcon")]
+    public class MultiStrikePatch
+    {
+        private static void Postfix(CardInfo info, AbilityInfo ability, ref Texture __result)
+        {
+            if (ability.ability == Shield.ability)
+            {
+                int count = System.Math.Clamp(info.Abilities.Count(x => x == Shield.ability), 1, 9);
+                __result = Asset.LoadIcon("Shield_" + count);
             }
         }
     }

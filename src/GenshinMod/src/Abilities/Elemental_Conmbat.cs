@@ -8,7 +8,6 @@ using InscryptionAPI.Card;
 using Object = UnityEngine.Object;
 using Pixelplacement;
 
-using UnityEngine.Playables;
 using Ability = DiskCardGame.Ability;
 using Random = System.Random;
 

@@ -1,0 +1,25 @@
+// Small working replacement for InscryptionAPI's GuidManager: new enum values for what mods add.
+using System;
+using System.Collections.Generic;
+
+namespace InscryptionAPI.Guid
+{
+    public static class GuidManager
+    {
+        private const int START_INDEX = 1000;
+        private static readonly Dictionary<(Type, string), int> values = new Dictionary<(Type, string), int>();
+
+        // one stable new value per (guid, name) of each enum
+        public static T GetEnumValue<T>(string guid, string value) where T : unmanaged, Enum
+        {
+            (Type, string) key = (typeof(T), guid + "_" + value);
+            if (!values.TryGetValue(key, out int number))
+            {
+                number = START_INDEX;
+                foreach ((Type type, string _) in values.Keys) if (type == typeof(T)) number++;
+                values[key] = number;
+            }
+            return (T)Enum.ToObject(typeof(T), number);
+        }
+    }
+}
