@@ -74,7 +74,7 @@ namespace GenshinMod
 				yield return new WaitForSeconds(0.1f);
 				if (!target.Dead)
 				{
-					yield return s_get.ShockCard(target, toRight.Card, basecardslot.Card.Attack, 0.3);
+					yield return s_get.ShockCard(target, basecardslot.Card, basecardslot.Card.Attack, 0.3);
 				}
 				else
 				{
