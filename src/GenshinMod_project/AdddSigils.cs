@@ -28,10 +28,6 @@ namespace GenshinMod
 
 		public override Ability Ability => ability;
 
-		protected override string Name => "Adddfire";
-
-		protected override string DisplayName => "火元素附魔";
-
 		protected override IEnumerator GetElement(ElementalReactions reactions, PlayableCard target) => reactions.getgetfire(base.Card, target);
 	}
 
@@ -40,10 +36,6 @@ namespace GenshinMod
 		public static Ability ability;
 
 		public override Ability Ability => ability;
-
-		protected override string Name => "Adddgrass";
-
-		protected override string DisplayName => "草元素附魔";
 
 		protected override IEnumerator GetElement(ElementalReactions reactions, PlayableCard target) => reactions.getgetgrass(base.Card, target);
 	}
@@ -54,10 +46,6 @@ namespace GenshinMod
 
 		public override Ability Ability => ability;
 
-		protected override string Name => "Adddice";
-
-		protected override string DisplayName => "冰元素附魔";
-
 		protected override IEnumerator GetElement(ElementalReactions reactions, PlayableCard target) => reactions.getgetice(base.Card, target);
 	}
 
@@ -66,10 +54,6 @@ namespace GenshinMod
 		public static Ability ability;
 
 		public override Ability Ability => ability;
-
-		protected override string Name => "Adddrock";
-
-		protected override string DisplayName => "岩元素附魔";
 
 		protected override IEnumerator GetElement(ElementalReactions reactions, PlayableCard target) => reactions.getgetrock(base.Card, target);
 	}
@@ -80,10 +64,6 @@ namespace GenshinMod
 
 		public override Ability Ability => ability;
 
-		protected override string Name => "Adddthunder";
-
-		protected override string DisplayName => "雷元素附魔";
-
 		protected override IEnumerator GetElement(ElementalReactions reactions, PlayableCard target) => reactions.getgetthunder(base.Card, target);
 	}
 
@@ -93,10 +73,6 @@ namespace GenshinMod
 
 		public override Ability Ability => ability;
 
-		protected override string Name => "Adddwater";
-
-		protected override string DisplayName => "水元素附魔";
-
 		protected override IEnumerator GetElement(ElementalReactions reactions, PlayableCard target) => reactions.getgetwater(base.Card, target);
 	}
 
@@ -105,10 +81,6 @@ namespace GenshinMod
 		public static Ability ability;
 
 		public override Ability Ability => ability;
-
-		protected override string Name => "Adddwind";
-
-		protected override string DisplayName => "风元素附魔";
 
 		protected override IEnumerator GetElement(ElementalReactions reactions, PlayableCard target) => reactions.getgetwind(base.Card, target);
 	}

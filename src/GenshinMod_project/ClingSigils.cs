@@ -5,12 +5,9 @@ using InscryptionAPI.Helpers.Extensions;
 namespace GenshinMod
 {
 	// 会随回合消失的印记：在己方回合开始时倒数，用完后由 removesigil 移除
+	// 回合数记在与类名相同的属性下，显示名是规则书名，与 getsigil 给出的一致
 	public abstract class TimedSigil : AbilityBehaviour
 	{
-		protected abstract string Name { get; }
-
-		protected abstract string DisplayName { get; }
-
 		public override bool RespondsToUpkeep(bool playerUpkeep)
 		{
 			return base.Card.OpponentCard != playerUpkeep;
@@ -19,7 +16,7 @@ namespace GenshinMod
 		public override IEnumerator OnUpkeep(bool playerUpkeep)
 		{
 			ElementalReactions s_get = new ElementalReactions();
-			yield return s_get.removesigil(base.Card, this.Ability, this.Name, this.DisplayName);
+			yield return s_get.removesigil(base.Card, this.Ability, this.GetType().Name, AbilitiesUtil.GetInfo(this.Ability).rulebookName);
 			yield break;
 		}
 	}
@@ -29,10 +26,6 @@ namespace GenshinMod
 		public static Ability ability;
 
 		public override Ability Ability => ability;
-
-		protected override string Name => "Fire_cling";
-
-		protected override string DisplayName => "火元素附着";
 	}
 
 	public class Water_cling : TimedSigil
@@ -40,10 +33,6 @@ namespace GenshinMod
 		public static Ability ability;
 
 		public override Ability Ability => ability;
-
-		protected override string Name => "Water_cling";
-
-		protected override string DisplayName => "水元素附着";
 	}
 
 	public class Ice_cling : TimedSigil
@@ -51,10 +40,6 @@ namespace GenshinMod
 		public static Ability ability;
 
 		public override Ability Ability => ability;
-
-		protected override string Name => "Ice_cling";
-
-		protected override string DisplayName => "冰元素附着";
 	}
 
 	public class thunder_cling : TimedSigil
@@ -62,10 +47,6 @@ namespace GenshinMod
 		public static Ability ability;
 
 		public override Ability Ability => ability;
-
-		protected override string Name => "thunder_cling";
-
-		protected override string DisplayName => "雷元素附着";
 	}
 
 	public class grass_cling : TimedSigil
@@ -73,10 +54,6 @@ namespace GenshinMod
 		public static Ability ability;
 
 		public override Ability Ability => ability;
-
-		protected override string Name => "grass_cling";
-
-		protected override string DisplayName => "草元素附着";
 	}
 
 	// 超导：多受到的2点伤害在 TakeDamagePatch 中
@@ -85,10 +62,6 @@ namespace GenshinMod
 		public static Ability ability;
 
 		public override Ability Ability => ability;
-
-		protected override string Name => "Superconducting";
-
-		protected override string DisplayName => "超导";
 	}
 
 	// 燃烧：每回合扣1点血（可叠加）
@@ -97,10 +70,6 @@ namespace GenshinMod
 		public static Ability ability;
 
 		public override Ability Ability => ability;
-
-		protected override string Name => "Burn";
-
-		protected override string DisplayName => "燃烧";
 
 		public override IEnumerator OnUpkeep(bool playerUpkeep)
 		{

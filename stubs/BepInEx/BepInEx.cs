@@ -13,13 +13,11 @@ namespace BepInEx
     {
         public string GUID { get; }
         public string Name { get; }
-        public string Version { get; }
 
         public BepInPlugin(string GUID, string Name, string Version)
         {
             this.GUID = GUID;
             this.Name = Name;
-            this.Version = Version;
         }
     }
 
@@ -34,7 +32,6 @@ namespace BepInEx
 
     public class PluginInfo
     {
-        public BepInPlugin Metadata;
         public string Location;
     }
 
@@ -73,7 +70,7 @@ namespace BepInEx.Bootstrap
             {
                 BepInPlugin metadata = type.GetCustomAttribute<BepInPlugin>();
                 if (metadata == null || !typeof(BaseUnityPlugin).IsAssignableFrom(type)) continue;
-                PluginInfos[metadata.GUID] = new PluginInfo { Metadata = metadata, Location = dllPath };
+                PluginInfos[metadata.GUID] = new PluginInfo { Location = dllPath };
                 plugins.Add((BaseUnityPlugin)new GameObject(metadata.Name).AddComponent(type));
             }
             return plugins;

@@ -138,10 +138,9 @@ namespace DiskCardGame
 
     public class ViewManager : Singleton<ViewManager>
     {
-        public View CurrentView;
         public ViewController Controller = new ViewController();
 
-        public void SwitchToView(View view, bool immediate = false, bool lockAfter = false) => CurrentView = view;
+        public void SwitchToView(View view, bool immediate = false, bool lockAfter = false) { }
     }
 
     public class TextDisplayer : Singleton<TextDisplayer>

@@ -18,6 +18,7 @@ namespace GenshinMod.Tests
             Assert.Equal(new[] { "火元素附着", "水元素附着", "冰元素附着", "雷元素附着", "超导", "草元素附着", "燃烧", "草种子", "护盾", "火元素附魔", "草元素附魔",
                 "冰元素附魔", "岩元素附魔", "雷元素附魔", "水元素附魔", "风元素附魔", "神变·恶曜开眼", "雷罚恶曜之眼", "奥义·梦想真说", "雨帘剑", "古华剑·裁雨留虹", "古华剑·画雨笼山" },
                 AbilityManager.AllAbilities.Select(a => a.Info.rulebookName));
+            Assert.All(AbilityManager.AllAbilities, a => Assert.StartsWith("ability_", a.Texture.name));
             FullAbility skill = AbilityManager.AllAbilities.Find(a => a.Info.ability == ThunderStrikeAbility.ability);
             Assert.Equal((typeof(ThunderStrikeAbility), "ability_sb_eyky1", 49, true), (skill.AbilityBehavior, skill.Texture.name, skill.Texture.width, skill.Info.activated));
 
