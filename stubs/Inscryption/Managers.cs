@@ -1,4 +1,4 @@
-// Plain stand-in for Inscryption's managers (DiskCardGame): the board, turns, combat, resources, view, text, sound and resources.
+// Plain stand-in for Inscryption's managers (DiskCardGame): the board, turns, combat, resources, view, text, the AudioController and the ResourceBank.
 using System;
 using System.Collections;
 using System.Collections.Generic;
