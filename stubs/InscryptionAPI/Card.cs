@@ -27,7 +27,7 @@ namespace InscryptionAPI.Card
         // registers the card with the game's card list
         public static void Add(string modPrefix, CardInfo newCard)
         {
-            if (!modPrefixes.ContainsKey(newCard)) ScriptableObjectLoader<CardInfo>.AllData.Add(newCard);
+            ScriptableObjectLoader<CardInfo>.AllData.Add(newCard);
             modPrefixes[newCard] = modPrefix;
         }
 

@@ -1,6 +1,7 @@
 // Small working replacement for InscryptionAPI's GuidManager: new enum values for what mods add.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace InscryptionAPI.Guid
 {
@@ -14,11 +15,7 @@ namespace InscryptionAPI.Guid
         {
             (Type, string) key = (typeof(T), guid + "_" + value);
             if (!values.TryGetValue(key, out int number))
-            {
-                number = START_INDEX;
-                foreach ((Type type, string _) in values.Keys) if (type == typeof(T)) number++;
-                values[key] = number;
-            }
+                values[key] = number = START_INDEX + values.Keys.Count(k => k.Item1 == typeof(T));
             return (T)Enum.ToObject(typeof(T), number);
         }
     }

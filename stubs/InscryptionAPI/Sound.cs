@@ -13,8 +13,6 @@ namespace InscryptionAPI.Sound
         public static AudioClip LoadAudioClip(string guid, string filename)
         {
             byte[] wav = File.ReadAllBytes(Path.Combine(Paths.PluginPath, filename));
-            if (Encoding.ASCII.GetString(wav, 0, 4) != "RIFF" || Encoding.ASCII.GetString(wav, 8, 4) != "WAVE")
-                throw new InvalidDataException(filename + " is not a WAV file");
             int byteRate = 0;
             for (int i = 12; i + 8 <= wav.Length; i += 8 + BitConverter.ToInt32(wav, i + 4))
             {
