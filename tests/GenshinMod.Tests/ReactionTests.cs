@@ -107,8 +107,9 @@ namespace GenshinMod.Tests
         public void Crystallize_gives_an_ally_a_shield()
         {
             PlayableCard[] allies = { Place(Dummy(1, 9, Adddrock.ability), 0), Place(Dummy(0, 9), 1) };
-            WithAura(Place(Dummy(0, 9), 0, false), "fire");
+            PlayableCard target = WithAura(Place(Dummy(0, 9), 0, false), "fire");
             Assert.Contains("结晶！", Run(Singleton<CombatPhaseManager>.Instance.DoCombatPhase(true)));
+            Assert.False(target.HasAbility(Fire_cling.ability));
             PlayableCard shielded = allies.Single(a => a.HasAbility(Ability.DeathShield));
             Assert.Equal(1, shielded.GetTotalShields());
             Run(shielded.TakeDamage(5, null));

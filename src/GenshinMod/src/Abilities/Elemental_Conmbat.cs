@@ -631,7 +631,10 @@ namespace GenshinMod
 			yield return new WaitForSeconds(0.1f);
 			if (card.HasAbility(Water_cling.ability)|| card.HasAbility(Fire_cling.ability)|| card.HasAbility(thunder_cling.ability)||card.HasAbility(Ice_cling.ability))
             {
-	            yield return nosigil(card, Water_cling.ability, "水元素附着");
+	            if (card.HasAbility(Water_cling.ability)) yield return nosigil(card, Water_cling.ability, "水元素附着");
+	            else if (card.HasAbility(Fire_cling.ability)) yield return nosigil(card, Fire_cling.ability, "火元素附着");
+	            else if (card.HasAbility(thunder_cling.ability)) yield return nosigil(card, thunder_cling.ability, "雷元素附着");
+	            else yield return nosigil(card, Ice_cling.ability, "冰元素附着");
                 List<CardSlot> cards = Singleton<BoardManager>.Instance.PlayerSlotsCopy;
                 List<CardSlot> openspots = new List<CardSlot>();
                 foreach (CardSlot slot in cards)
