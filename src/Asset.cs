@@ -20,7 +20,7 @@ namespace GenshinMod
         public static Texture2D LoadPortrait(string name) => TextureHelper.GetImageAsTexture(("portrait_" + name + (name.EndsWith(".png") ? "" : ".png")).ToLowerInvariant(), CurrentAssembly);
 
         // 加载卡牌像素立绘的代码
-        public static Texture2D Loadpixel(string name) => TextureHelper.GetImageAsTexture(("pixel_" + name + (name.EndsWith(".png") ? "" : ".png")).ToLowerInvariant(), CurrentAssembly);
+        public static Texture2D LoadPixel(string name) => TextureHelper.GetImageAsTexture(("pixel_" + name + (name.EndsWith(".png") ? "" : ".png")).ToLowerInvariant(), CurrentAssembly);
 
         // 加载生物图片发光部分图片
         public static Texture2D LoadEmission(string name) => TextureHelper.GetImageAsTexture(("portrait_" + name + (name.EndsWith("_emission.png") ? "" : "_emission.png")).ToLowerInvariant(), CurrentAssembly);

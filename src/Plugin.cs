@@ -22,11 +22,11 @@ namespace GenshinMod
 	{
 		private void AddGrass_seeds()
 		{
-			CardInfo card = CardManager.New("GenshinMod", "Grass_seeds", "草种子", 0, 1, "小心爆炸")
+			CardInfo card = CardManager.New(PluginPrefix, "Grass_seeds", "草种子", 0, 1, "小心爆炸")
 				.SetCost(0)
 				.AddAbilities(Grassseeds.ability)
 				.AddAppearances(LogoAppearance, GuidManager.GetEnumValue<CardAppearanceBehaviour.Appearance>("spapi.inscryption.coloredportraits", "ColoredPortrait"));
-			CardManager.Add("GenshinMod", card);
+			CardManager.Add(PluginPrefix, card);
 		}
 		private void AddAymxzs()
         {
@@ -41,34 +41,34 @@ namespace GenshinMod
 		}
 		private void Addleishen()
         {
-			CardInfo card = CardManager.New("GenshinMod", "leishen", "雷电将军", 1, 2, "那里很早就有了风雨和雷电，有了天光与大海……有了“雷电将军”。")
+			CardInfo card = CardManager.New(PluginPrefix, "leishen", "雷电将军", 1, 2, "那里很早就有了风雨和雷电，有了天光与大海……有了“雷电将军”。")
 				.SetPortrait(Asset.LoadPortrait("leishen"))
-				.SetPixelPortrait(Asset.Loadpixel("leishen"))
+				.SetPixelPortrait(Asset.LoadPixel("leishen"))
 				.SetCost(1)
 				.AddAbilities(ThunderStrikeAbility.ability, ThunderUltimateAbility.ability)
 				.AddDecal(Asset.LoadPortrait("logo"))
 				.AddMetaCategories(CardMetaCategory.GBCPack)
 				.AddAppearances(GuidManager.GetEnumValue<CardAppearanceBehaviour.Appearance>("spapi.inscryption.coloredportraits", "ColoredPortrait"));
-			CardManager.Add("GenshinMod", card);
+			CardManager.Add(PluginPrefix, card);
 		}
 		private void AddleishenE()
 		{
-			CardInfo card = CardManager.New("GenshinMod", "leishenE", "", 2, 4, "那里很早就有了风雨和雷电，有了天光与大海……有了“雷电将军”。")
+			CardInfo card = CardManager.New(PluginPrefix, "leishenE", "", 2, 4, "那里很早就有了风雨和雷电，有了天光与大海……有了“雷电将军”。")
 				.SetPortrait(Asset.LoadPortrait("leishen"))
 				.SetCost(0)
 				.AddAppearances(GuidManager.GetEnumValue<CardAppearanceBehaviour.Appearance>("spapi.inscryption.coloredportraits", "ColoredPortrait"), GuidManager.GetEnumValue<CardAppearanceBehaviour.Appearance>("spapi.inscryption.configemissions", "ConfigurableBackground"))
 				.SetExtendedProperty("customBackground", "tm.png");
-			CardManager.Add("GenshinMod", card);
+			CardManager.Add(PluginPrefix, card);
 			card.hideAttackAndHealth = true;
 		}
 		private void AddleishenQ()
 		{
-			CardInfo card = CardManager.New("GenshinMod", "leishenQ", "", 2, 4, "那里很早就有了风雨和雷电，有了天光与大海……有了“雷电将军”。")
+			CardInfo card = CardManager.New(PluginPrefix, "leishenQ", "", 2, 4, "那里很早就有了风雨和雷电，有了天光与大海……有了“雷电将军”。")
 				.SetPortrait(Asset.LoadPortrait("leishen"))
 				.SetCost(0)
 				.AddAppearances(GuidManager.GetEnumValue<CardAppearanceBehaviour.Appearance>("spapi.inscryption.coloredportraits", "ColoredPortrait"), GuidManager.GetEnumValue<CardAppearanceBehaviour.Appearance>("spapi.inscryption.configemissions", "ConfigurableBackground"))
 				.SetExtendedProperty("customBackground", "tm.png");
-			CardManager.Add("GenshinMod", card);
+			CardManager.Add(PluginPrefix, card);
 			card.hideAttackAndHealth = true;
 		}
 		private void AddSbeyky1()
@@ -95,24 +95,24 @@ namespace GenshinMod
 		}
 		private void Addxingqiu()
 		{
-			CardInfo card = CardManager.New("GenshinMod", "xingqiu", "行秋", 1, 2, "偷得浮生半日闲")
+			CardInfo card = CardManager.New(PluginPrefix, "xingqiu", "行秋", 1, 2, "偷得浮生半日闲")
 				.SetPortrait(Asset.LoadPortrait("xingqiu"))
-				.SetPixelPortrait(Asset.Loadpixel("xingqiu"))
+				.SetPixelPortrait(Asset.LoadPixel("xingqiu"))
 				.SetCost(1)
 				.AddAbilities(RainSwordSkillAbility.ability, RainSwordUltimateAbility.ability)
 				.AddDecal(Asset.LoadPortrait("logo"))
 				.AddMetaCategories(CardMetaCategory.ChoiceNode, CardMetaCategory.TraderOffer)
 				.AddAppearances(GuidManager.GetEnumValue<CardAppearanceBehaviour.Appearance>("spapi.inscryption.coloredportraits", "ColoredPortrait"));
-			CardManager.Add("GenshinMod", card);
+			CardManager.Add(PluginPrefix, card);
 		}
 		private void AddxingqiuQ()
 		{
-			CardInfo card = CardManager.New("GenshinMod", "xingqiuQ", "", 2, 4, "行秋喵")
+			CardInfo card = CardManager.New(PluginPrefix, "xingqiuQ", "", 2, 4, "行秋喵")
 				.SetPortrait(Asset.LoadPortrait("xingqiu"))
 				.SetCost(0)
 				.AddAppearances(GuidManager.GetEnumValue<CardAppearanceBehaviour.Appearance>("spapi.inscryption.coloredportraits", "ColoredPortrait"), GuidManager.GetEnumValue<CardAppearanceBehaviour.Appearance>("spapi.inscryption.configemissions", "ConfigurableBackground"))
 				.SetExtendedProperty("customBackground", "tm.png");
-			CardManager.Add("GenshinMod", card);
+			CardManager.Add(PluginPrefix, card);
 			card.hideAttackAndHealth = true;
 		}
 		private void Addxingqiu_ysbf()
@@ -150,7 +150,7 @@ namespace GenshinMod
 		}
 		private void CreatePack()
 		{
-			PackInfo pack = PackManager.GetPackInfo("GenshinMod");
+			PackInfo pack = PackManager.GetPackInfo(PluginPrefix);
 
 			// 设置属性
 			pack.Title = "原神模组";  
@@ -212,11 +212,9 @@ namespace GenshinMod
 
         public static CardModificationInfo CreateModForFreeze(PlayableCard playableCard)
 		{
-			int num = (playableCard.Attack == 0) ? 0 : (-playableCard.Attack);
-			CardModificationInfo cardModificationInfo = new CardModificationInfo(num, 1 - playableCard.Health);
+			CardModificationInfo cardModificationInfo = new CardModificationInfo(-playableCard.Attack, 1 - playableCard.Health);
 			cardModificationInfo.negateAbilities = new List<Ability> { Ability.Submerge, Ability.TriStrike, Ability.DoubleStrike };
-			bool flag = playableCard.LacksAbility(Ability.IceCube);
-			if (flag)
+			if (playableCard.LacksAbility(Ability.IceCube))
 			{
 				cardModificationInfo.abilities = new List<Ability> { Ability.IceCube, Ice_cling.ability };
 				playableCard.Info.iceCubeParams = new IceCubeParams
@@ -230,8 +228,7 @@ namespace GenshinMod
 		
 		public static CardModificationInfo CreateModBreakFreeze(PlayableCard playableCard)
         {
-			int num = playableCard.Attack == 0 ? 0 : -playableCard.Attack;
-			CardModificationInfo cardModificationInfo = new CardModificationInfo(num, 1 - playableCard.Health);
+			CardModificationInfo cardModificationInfo = new CardModificationInfo(-playableCard.Attack, 1 - playableCard.Health);
 			cardModificationInfo.negateAbilities = new List<Ability> { Ability.IceCube};
 			playableCard.RenderCard();
 			return cardModificationInfo;
@@ -414,7 +411,6 @@ namespace GenshinMod
 			Water_cling.ability = info.ability;
 		}
 
-        private HarmonyLib.Harmony harmony = new Harmony("mivaro.Genshin");
 		public static Tribe wu_tribe;
 		public static int randomSeed;
 		public static float StartingFixedDeltaTime;
@@ -424,7 +420,7 @@ namespace GenshinMod
 		private const string PluginName = "GenshinMod";
 		private const string PluginVersion = "0.2.1";
 		private const string PluginPrefix = "GenshinMod";
-		public static readonly CardAppearanceBehaviour.Appearance AP = CardAppearanceBehaviourManager.Add("mivaro.Genshin", "Spritesheet Animator", typeof(SpritesheetBehaviour)).Id;
+		public static readonly CardAppearanceBehaviour.Appearance AP = CardAppearanceBehaviourManager.Add(PluginGuid, "Spritesheet Animator", typeof(SpritesheetBehaviour)).Id;
 		public class LogoAppearanceBehaviour : CardAppearanceBehaviour
 		{
 			public override void ApplyAppearance()
