@@ -15,8 +15,8 @@ namespace GenshinMod
 
 		public override IEnumerator OnUpkeep(bool playerUpkeep)
 		{
-			ElementalReactions s_get = new ElementalReactions();
-			yield return s_get.removesigil(base.Card, this.Ability, this.GetType().Name, AbilitiesUtil.GetInfo(this.Ability).rulebookName);
+			ElementalReactions reactions = new ElementalReactions();
+			yield return reactions.removesigil(base.Card, this.Ability, this.GetType().Name, AbilitiesUtil.GetInfo(this.Ability).rulebookName);
 			yield break;
 		}
 	}

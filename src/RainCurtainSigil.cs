@@ -23,8 +23,8 @@ namespace GenshinMod
 
 		public override IEnumerator OnUpkeep(bool playerUpkeep)
 		{
-			ElementalReactions s_get = new ElementalReactions();
-			yield return s_get.removesigil(base.Card, RainCurtainSigil.ability, "xingqiu_ysbf_ylj", "雨帘剑");
+			ElementalReactions reactions = new ElementalReactions();
+			yield return reactions.removesigil(base.Card, RainCurtainSigil.ability, "xingqiu_ysbf_ylj", "雨帘剑");
 			yield break;
 		}
 
@@ -36,10 +36,9 @@ namespace GenshinMod
 
 		public override IEnumerator OnOtherCardDealtDamage(PlayableCard attacker, int amount, PlayableCard target)
 		{
-			ElementalReactions s_get = new ElementalReactions();
+			ElementalReactions reactions = new ElementalReactions();
 			CardSlot basecardslot = base.Card.Slot;
-			bool flag = amount > 0 && target.NotDead();
-			if (flag && Singleton<BoardManager>.Instance.GetAdjacentSlots(base.Card.Slot).Contains(target.Slot))
+			if (amount > 0 && target.NotDead() && Singleton<BoardManager>.Instance.GetAdjacentSlots(base.Card.Slot).Contains(target.Slot))
 			{
 				if (target.Status.damageTaken > 0)
 				{
@@ -54,7 +53,7 @@ namespace GenshinMod
 			CardSlot toRight = Singleton<BoardManager>.Instance.GetAdjacent(base.Card.Slot, false);
 			if (toLeft != null && toLeft.Card != null && toLeft.Card == attacker && !target.Dead && !target.InOpponentQueue)
 			{
-				yield return s_get.getgetwater(basecardslot.Card, target);
+				yield return reactions.getgetwater(basecardslot.Card, target);
 				yield return new WaitForSeconds(0.1f);
 				if (!target.Dead)
 				{
@@ -70,11 +69,11 @@ namespace GenshinMod
 			}
 			if (toRight != null && toRight.Card != null && toRight.Card == attacker && !target.Dead && !target.InOpponentQueue)
 			{
-				yield return s_get.getgetwater(basecardslot.Card, target);
+				yield return reactions.getgetwater(basecardslot.Card, target);
 				yield return new WaitForSeconds(0.1f);
 				if (!target.Dead)
 				{
-					yield return s_get.ShockCard(target, basecardslot.Card, basecardslot.Card.Attack, 0.3);
+					yield return reactions.ShockCard(target, basecardslot.Card, basecardslot.Card.Attack, 0.3);
 				}
 				else
 				{

@@ -37,15 +37,15 @@ namespace GenshinMod
 			this.SoundIndex = random.Next(3);
 			if (this.SoundIndex == 0)
 			{
-				this.xingqiu_yszj_SOUND = "xingqiu_e1";
+				this.xingqiu_yszj_SOUND = xingqiu_yszj1_SOUND;
 			}
 			if (this.SoundIndex == 1)
 			{
-				this.xingqiu_yszj_SOUND = "xingqiu_e2";
+				this.xingqiu_yszj_SOUND = xingqiu_yszj2_SOUND;
 			}
 			if (this.SoundIndex == 2)
 			{
-				this.xingqiu_yszj_SOUND = "xingqiu_e3";
+				this.xingqiu_yszj_SOUND = xingqiu_yszj3_SOUND;
 			}
 			Singleton<ViewManager>.Instance.SwitchToView(View.BoardCentered, false, false);
 			yield return new WaitForSeconds(0.15f);

@@ -37,21 +37,19 @@ namespace GenshinMod
 			this.SoundIndex = random.Next(3);
 			if (this.SoundIndex == 0)
 			{
-				this.xingqiu_ysbf_SOUND = "xingqiu_q1";
+				this.xingqiu_ysbf_SOUND = xingqiu_ysbf1_SOUND;
 			}
 			if (this.SoundIndex == 1)
 			{
-				this.xingqiu_ysbf_SOUND = "xingqiu_q2";
+				this.xingqiu_ysbf_SOUND = xingqiu_ysbf2_SOUND;
 			}
 			if (this.SoundIndex == 2)
 			{
-				this.xingqiu_ysbf_SOUND = "xingqiu_q3";
+				this.xingqiu_ysbf_SOUND = xingqiu_ysbf3_SOUND;
 			}
 			Singleton<ViewManager>.Instance.SwitchToView(View.BoardCentered, false, false);
 			yield return new WaitForSeconds(0.15f);
 			ElementalReactions reactions = new ElementalReactions();
-			PlayableCard card = base.Card.Slot.opposingSlot.Card;
-			PlayableCard playableCard = base.Card;
 			CardSlot basecardslot = base.Card.Slot;
 
 			yield return reactions.getart(basecardslot, "GenshinMod_xingqiu", "GenshinMod_xingqiuQ", this.xingqiu_ysbf_SOUND, 0.7f);

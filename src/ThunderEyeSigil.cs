@@ -21,8 +21,8 @@ namespace GenshinMod
 
 		public override IEnumerator OnUpkeep(bool playerUpkeep)
 		{
-			ElementalReactions s_get = new ElementalReactions();
-			yield return s_get.removesigil(base.Card, ThunderEyeSigil.ability, "Sbeyky2", "雷罚恶曜之眼");
+			ElementalReactions reactions = new ElementalReactions();
+			yield return reactions.removesigil(base.Card, ThunderEyeSigil.ability, "Sbeyky2", "雷罚恶曜之眼");
 			yield break;
 		}
 
@@ -43,8 +43,8 @@ namespace GenshinMod
 			{
 				if (slot != null && slot.Card != null && slot.Card == attacker && !target.Dead && !target.InOpponentQueue)
 				{
-					ElementalReactions s_get = new ElementalReactions();
-					yield return s_get.getgetthunder(base.Card, target);
+					ElementalReactions reactions = new ElementalReactions();
+					yield return reactions.getgetthunder(base.Card, target);
 					yield return new WaitForSeconds(0.1f);
 					yield return base.PreSuccessfulTriggerSequence();
 					base.Card.Anim.StrongNegationEffect();

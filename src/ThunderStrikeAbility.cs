@@ -34,28 +34,27 @@ namespace GenshinMod
 			this.SoundIndex = random.Next(3);
 			if (this.SoundIndex == 0)
 			{
-				this.leishen_e_SOUND = "leishen_e1";
+				this.leishen_e_SOUND = leishen_e1_SOUND;
 			}
 			if (this.SoundIndex == 1)
 			{
-				this.leishen_e_SOUND = "leishen_e2";
+				this.leishen_e_SOUND = leishen_e2_SOUND;
 			}
 			if (this.SoundIndex == 2)
 			{
-				this.leishen_e_SOUND = "leishen_e3";
+				this.leishen_e_SOUND = leishen_e3_SOUND;
 			}
 			Singleton<ViewManager>.Instance.SwitchToView(View.BoardCentered, false, false);
 			yield return new WaitForSeconds(0.15f);
 			ElementalReactions reactions = new ElementalReactions();
 			PlayableCard card = base.Card.Slot.opposingSlot.Card;
-			PlayableCard playableCard = base.Card;
 			CardSlot basecardslot = base.Card.Slot;
-			bool flag = basecardslot.Card.HasAbility(Adddthunder.ability);
+			bool hadThunderEnchant = basecardslot.Card.HasAbility(Adddthunder.ability);
 
 			yield return reactions.getart(basecardslot, "GenshinMod_leishen", "GenshinMod_leishenE", this.leishen_e_SOUND, 0.7f);
 
 			yield return reactions.getsigil(basecardslot.Card, ThunderEyeSigil.ability, "Sbeyky2", "雷罚恶曜之眼", 2);
-			if (flag)
+			if (hadThunderEnchant)
 			{
 				yield return reactions.getsigil(basecardslot.Card, Adddthunder.ability, "Adddthunder", "雷元素附魔", 2);
 			}

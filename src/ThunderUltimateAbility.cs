@@ -36,28 +36,27 @@ namespace GenshinMod
 			this.SoundIndex = random.Next(3);
 			if (this.SoundIndex == 0)
 			{
-				this.leishen_q_SOUND = "leishen_q1";
+				this.leishen_q_SOUND = leishen_q1_SOUND;
 			}
 			if (this.SoundIndex == 1)
 			{
-				this.leishen_q_SOUND = "leishen_q2";
+				this.leishen_q_SOUND = leishen_q2_SOUND;
 			}
 			if (this.SoundIndex == 2)
 			{
-				this.leishen_q_SOUND = "leishen_q3";
+				this.leishen_q_SOUND = leishen_q3_SOUND;
 			}
 			Singleton<ViewManager>.Instance.SwitchToView(View.BoardCentered, false, false);
 			yield return new WaitForSeconds(0.15f);
 			ElementalReactions reactions = new ElementalReactions();
-			PlayableCard card = base.Card.Slot.opposingSlot.Card;
 			PlayableCard playableCard = base.Card;
 			CardSlot basecardslot = base.Card.Slot;
-			bool flag = basecardslot.Card.HasAbility(ThunderEyeSigil.ability);
+			bool hadThunderEye = basecardslot.Card.HasAbility(ThunderEyeSigil.ability);
 
 			yield return reactions.getart(basecardslot, "GenshinMod_leishen", "GenshinMod_leishenQ", this.leishen_q_SOUND, 2.4f);
 
 			yield return reactions.getsigil(basecardslot.Card, Adddthunder.ability, "Adddthunder", "雷元素附魔", 2);
-			if (flag)
+			if (hadThunderEye)
 			{
 				yield return reactions.getsigil(basecardslot.Card, ThunderEyeSigil.ability, "Sbeyky2", "雷罚恶曜之眼", 2);
 			}
