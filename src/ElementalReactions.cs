@@ -16,10 +16,9 @@ namespace GenshinMod
     public class ElementalReactions
     {
         private readonly GameObject bombPrefab = ResourceBank.Get<GameObject>("Prefabs/Cards/SpecificCardModels/DetonatorHoloBomb");
-        public IEnumerator ShockCard(PlayableCard target, PlayableCard attacker, int damage, double num)
+        public IEnumerator ShockCard(PlayableCard target, PlayableCard attacker, int damage, double multiplier)
         {
-            double newDamage = Math.Floor(damage * num + 1);
-            int finalDamage = (int)newDamage;            
+            int finalDamage = (int)Math.Floor(damage * multiplier + 1);
 			target.Anim.SetOverclocked(true);
             target.Anim.PlayHitAnimation();
             yield return target.TakeDamage(finalDamage, attacker);
@@ -81,22 +80,22 @@ namespace GenshinMod
                         card.RenderCard();
                         if (card.Health!=0)
                         {
-	                        int? terrifyTurns = CardExtensions.GetExtendedPropertyAsInt(card.Info, "Burn");
+	                        int? burnTurns = CardExtensions.GetExtendedPropertyAsInt(card.Info, "Burn");
 	                        playableCard.Anim.LightNegationEffect();
-	                        CardModificationInfo cardModificationInfo23 = new CardModificationInfo();
+	                        CardModificationInfo burnMod = new CardModificationInfo();
 	                        foreach (var mod in card.temporaryMods)
 		                        if (mod.abilities.Contains(Burn.ability))
 		                        {
-			                        CardExtensions.SetExtendedProperty(card.Info, "Burn", terrifyTurns + 2);
+			                        CardExtensions.SetExtendedProperty(card.Info, "Burn", burnTurns + 2);
 			                        Debug.Log("[" + card.Info.displayedName + "] 被附加燃烧了！");
 			                        yield break;
 		                        }
 
 	                        Debug.Log("[" + card.Info.displayedName + "] 被附加燃烧了！");
 	                        CardExtensions.SetExtendedProperty(card.Info, "Burn", 1);
-	                        cardModificationInfo23.abilities.Add(Burn.ability);
-	                        cardModificationInfo23.abilities.Add(Fire_cling.ability);
-	                        card.AddTemporaryMod(cardModificationInfo23);	                        
+	                        burnMod.abilities.Add(Burn.ability);
+	                        burnMod.abilities.Add(Fire_cling.ability);
+	                        card.AddTemporaryMod(burnMod);	                        
                             card.RenderCard();
 	                        yield return Singleton<TextDisplayer>.Instance.ShowUntilInput("[c:bR]燃烧！[c:]", effectYOffset: -2.5f);
                         }
@@ -137,8 +136,8 @@ namespace GenshinMod
 			            bool flag4 = opposingSlotCard.HasAbility(Ability.FrozenAway) && opposingSlotCard.HasAbility(Ice_cling.ability);
 			            if (flag4)
 			            {
-				            CardModificationInfo frozenAway = CreateModBreakFreeze(opposingSlotCard);
-				            opposingSlotCard.RemoveAbilityFromThisCard(frozenAway);
+				            CardModificationInfo breakFreeze = CreateModBreakFreeze(opposingSlotCard);
+				            opposingSlotCard.RemoveAbilityFromThisCard(breakFreeze);
 				            opposingSlotCard.Anim.PlayTransformAnimation();
 				            yield return new WaitForSeconds(0.25f);
 				            yield return opposingSlotCard.TakeDamage(1, playableCard);
@@ -229,8 +228,8 @@ namespace GenshinMod
 			            bool flag4 = opposingSlotCard.HasAbility(Ability.FrozenAway) && opposingSlotCard.HasAbility(Ice_cling.ability);
 			            if (flag4)
 			            {
-				            CardModificationInfo frozenAway = CreateModBreakFreeze(opposingSlotCard);
-				            opposingSlotCard.RemoveAbilityFromThisCard(frozenAway);
+				            CardModificationInfo breakFreeze = CreateModBreakFreeze(opposingSlotCard);
+				            opposingSlotCard.RemoveAbilityFromThisCard(breakFreeze);
 				            opposingSlotCard.Anim.PlayTransformAnimation();
 				            yield return new WaitForSeconds(0.25f);
 				            yield return opposingSlotCard.TakeDamage(1, playableCard);
@@ -285,9 +284,9 @@ namespace GenshinMod
 						            yield return ShockCard(card, playableCard,playableCard.Attack, 0.75);
 					            }
 					            card.RenderCard();
-					            List<CardSlot> cards = Singleton<BoardManager>.Instance.OpponentSlotsCopy;
+					            List<CardSlot> slots = Singleton<BoardManager>.Instance.OpponentSlotsCopy;
 					            List<CardSlot> openspots = new List<CardSlot>();
-					            foreach (CardSlot slot in cards)
+					            foreach (CardSlot slot in slots)
 					            {
 						            bool flag = slot.Card == null;
 						            if (flag)
@@ -549,21 +548,21 @@ namespace GenshinMod
 			            {
 				            Singleton<ViewManager>.Instance.SwitchToView(View.BoardCenter);
 				            yield return new WaitForSeconds(0.1f);
-				            int? terrifyTurns = CardExtensions.GetExtendedPropertyAsInt(card.Info, "Burn");
+				            int? burnTurns = CardExtensions.GetExtendedPropertyAsInt(card.Info, "Burn");
 				            playableCard.Anim.LightNegationEffect();
-				            CardModificationInfo cardModificationInfo23 = new CardModificationInfo();
+				            CardModificationInfo burnMod = new CardModificationInfo();
 				            foreach (var mod in card.temporaryMods)
 					            if (mod.abilities.Contains(Burn.ability))
 					            {
-						            CardExtensions.SetExtendedProperty(card.Info, "Burn", terrifyTurns + 2);
+						            CardExtensions.SetExtendedProperty(card.Info, "Burn", burnTurns + 2);
 						            Debug.Log("[" + card.Info.displayedName + "] 被附加燃烧了！");
 						            yield break;
 					            }
 
 				            Debug.Log("[" + card.Info.displayedName + "] 被附加燃烧了！");
 				            CardExtensions.SetExtendedProperty(card.Info, "Burn", 2);
-				            cardModificationInfo23.abilities.Add(Burn.ability);
-				            card.AddTemporaryMod(cardModificationInfo23);
+				            burnMod.abilities.Add(Burn.ability);
+				            card.AddTemporaryMod(burnMod);
 				            card.RenderCard();
 				            yield return Singleton<TextDisplayer>.Instance.ShowUntilInput("[c:bR]燃烧！[c:]", effectYOffset: -2.5f);
 			            }
@@ -573,9 +572,9 @@ namespace GenshinMod
 		            else if (card.HasAbility(Water_cling.ability))
 		            {
 			            yield return nosigil(card, Water_cling.ability, "水元素附着");
-			            List<CardSlot> cards = Singleton<BoardManager>.Instance.OpponentSlotsCopy;
+			            List<CardSlot> slots = Singleton<BoardManager>.Instance.OpponentSlotsCopy;
 			            List<CardSlot> openspots = new List<CardSlot>();
-			            foreach (CardSlot slot in cards)
+			            foreach (CardSlot slot in slots)
 			            {
 				            bool flag = slot.Card == null;
 				            if (flag)
@@ -635,73 +634,72 @@ namespace GenshinMod
 	            else if (card.HasAbility(Fire_cling.ability)) yield return nosigil(card, Fire_cling.ability, "火元素附着");
 	            else if (card.HasAbility(thunder_cling.ability)) yield return nosigil(card, thunder_cling.ability, "雷元素附着");
 	            else yield return nosigil(card, Ice_cling.ability, "冰元素附着");
-                List<CardSlot> cards = Singleton<BoardManager>.Instance.PlayerSlotsCopy;
-                List<CardSlot> openspots = new List<CardSlot>();
-                foreach (CardSlot slot in cards)
+                List<CardSlot> slots = Singleton<BoardManager>.Instance.PlayerSlotsCopy;
+                List<CardSlot> unshielded = new List<CardSlot>();
+                foreach (CardSlot slot in slots)
                 {
 	                int shield = slot.Card != null ? slot.Card.GetTotalShields() : 0;
                     bool flag =  slot.Card != null &&shield == 0;
                     if (flag)
                     {
-                        openspots.Add(slot);
+                        unshielded.Add(slot);
                     }
                 }
-	            bool flag2 = openspots.Count != 0;
+	            bool flag2 = unshielded.Count != 0;
 	            if (flag2)
 	            {
 		            Random random = new Random();
-		            PlayableCard opencard = openspots[random.Next(openspots.Count)].Card;
+		            PlayableCard ally = unshielded[random.Next(unshielded.Count)].Card;
 		            yield return new WaitForSeconds(0.3f);
-		            opencard.Anim.LightNegationEffect();
-		            CardModificationInfo cardModificationInfo23 = new CardModificationInfo();
-		            foreach (var mod2 in opencard.temporaryMods)
-			            if (mod2.abilities.Contains(Ability.DeathShield))
+		            ally.Anim.LightNegationEffect();
+		            CardModificationInfo shieldMod = new CardModificationInfo();
+		            foreach (var mod in ally.temporaryMods)
+			            if (mod.abilities.Contains(Ability.DeathShield))
 			            {
-				            opencard.GetComponent<DamageShieldBehaviour>().numShields += 1;
+				            ally.GetComponent<DamageShieldBehaviour>().numShields += 1;
 				            yield break;
 			            }
-		            opencard.ResetShield(Ability.DeathShield);
-		            cardModificationInfo23.abilities.Add(Ability.DeathShield);
-		            opencard.AddTemporaryMod(cardModificationInfo23);
-		            opencard.RenderCard();
+		            ally.ResetShield(Ability.DeathShield);
+		            shieldMod.abilities.Add(Ability.DeathShield);
+		            ally.AddTemporaryMod(shieldMod);
+		            ally.RenderCard();
 		            yield return Singleton<TextDisplayer>.Instance.ShowUntilInput("[c:bR]结晶！[c:]", effectYOffset: -2.5f);
 	            }
             }
         }
         
-        public IEnumerator getart(CardSlot basecardslot,string name,string name1,string music,float time)
+        public IEnumerator getart(CardSlot basecardslot,string name,string artName,string sound,float time)
         {
             int damageTaken = basecardslot.Card.Status.damageTaken;
-            CardInfo evolution = CardLoader.GetCardByName(name);
-            CardInfo evolution1 = CardLoader.GetCardByName(name1);
+            CardInfo cardInfo = CardLoader.GetCardByName(name);
+            CardInfo artInfo = CardLoader.GetCardByName(artName);
 			yield return new WaitForSeconds(0.25f);
 			foreach (CardModificationInfo item in basecardslot.Card.Info.Mods.FindAll(x => !x.nonCopyable))
 			{
 				CardModificationInfo cardModificationInfo = (CardModificationInfo)item.Clone();
-				evolution.Mods.Add(cardModificationInfo);
+				cardInfo.Mods.Add(cardModificationInfo);
 			}
 			yield return new WaitForSeconds(0.1f);
 			basecardslot.Card.ExitBoard(0f, new Vector3(0f, 0f, 0f));
-			yield return Singleton<BoardManager>.Instance.CreateCardInSlot(evolution1, basecardslot, 0.1f, false);
+			yield return Singleton<BoardManager>.Instance.CreateCardInSlot(artInfo, basecardslot, 0.1f, false);
 			yield return new WaitForSeconds(0.5f);
-			AudioController.Instance.PlaySound3D(music, MixerGroup.AmbienceOneshots, basecardslot.Card.transform.position, 1f, 0f, null, null, null, null, false);
+			AudioController.Instance.PlaySound3D(sound, MixerGroup.AmbienceOneshots, basecardslot.Card.transform.position, 1f, 0f, null, null, null, null, false);
 			yield return new WaitForSeconds(time);
 			basecardslot.Card.ExitBoard(0f, new Vector3(0f, 0f, 0f));
-			yield return Singleton<BoardManager>.Instance.CreateCardInSlot(evolution, basecardslot, 0.1f, false);
+			yield return Singleton<BoardManager>.Instance.CreateCardInSlot(cardInfo, basecardslot, 0.1f, false);
 
-			PlayableCard player = basecardslot.Card;
-			player.Status.damageTaken = damageTaken;
+			basecardslot.Card.Status.damageTaken = damageTaken;
 			yield return new WaitForSeconds(0.5f);
 		}
 
         public IEnumerator getsigil(PlayableCard playableCard,DiskCardGame.Ability ability,string name,string displayname,int turn)
         {
-	        CardModificationInfo cardModificationInfo22 = new CardModificationInfo
+	        CardModificationInfo sigilMod = new CardModificationInfo
 	        {
 		        fromDuplicateMerge = true 
 	        };
-	        foreach (var mod2 in playableCard.temporaryMods)
-		        if (mod2.abilities.Contains(ability))
+	        foreach (var mod in playableCard.temporaryMods)
+		        if (mod.abilities.Contains(ability))
 		        {
 			        Debug.Log("[" + playableCard.Info.displayedName + "]的" + displayname + "还剩两回合！");
 			        yield break;
@@ -709,8 +707,8 @@ namespace GenshinMod
 
 	        Debug.Log("[" + playableCard.Info.displayedName + "] 附加了" + displayname);
 	        CardExtensions.SetExtendedProperty(playableCard.Info, name, turn);
-	        cardModificationInfo22.abilities.Add(ability);
-	        playableCard.AddTemporaryMod(cardModificationInfo22);
+	        sigilMod.abilities.Add(ability);
+	        playableCard.AddTemporaryMod(sigilMod);
 	        playableCard.RenderCard();
         }
 
