@@ -39,8 +39,7 @@ namespace GenshinMod
                 slotsToAttack.Sort((x, x2) => x.Index - x2.Index);
                 foreach (CardSlot slot in slotsToAttack)
                 {
-					bool flag = slot.Card != null;
-					if (flag)
+					if (slot.Card != null)
                     {
                         GameObject bomb = Object.Instantiate(bombPrefab);
                         bomb.transform.position = playableCard.transform.position + Vector3.up * 0.1f;
@@ -130,11 +129,9 @@ namespace GenshinMod
 	            if (card.HasAbility(Ability.FrozenAway) && card.HasAbility(Ice_cling.ability))
 	            {
 		            PlayableCard opposingSlotCard = playableCard.OpposingCard();
-		            bool flag = opposingSlotCard;
-		            if (flag)
+		            if (opposingSlotCard)
 		            {
-			            bool flag4 = opposingSlotCard.HasAbility(Ability.FrozenAway) && opposingSlotCard.HasAbility(Ice_cling.ability);
-			            if (flag4)
+			            if (opposingSlotCard.HasAbility(Ability.FrozenAway) && opposingSlotCard.HasAbility(Ice_cling.ability))
 			            {
 				            CardModificationInfo breakFreeze = CreateModBreakFreeze(opposingSlotCard);
 				            opposingSlotCard.RemoveAbilityFromThisCard(breakFreeze);
@@ -178,11 +175,9 @@ namespace GenshinMod
 				            if (card.Health!=0)
 				            {
 					            PlayableCard opposingSlotCard = playableCard.OpposingCard();
-					            bool flag = opposingSlotCard;
-					            if (flag)
+					            if (opposingSlotCard)
 					            {
-						            bool flag2 = opposingSlotCard.HasTrait(Trait.Terrain);
-						            if (flag2)
+						            if (opposingSlotCard.HasTrait(Trait.Terrain))
 						            {
 							            yield return new WaitForSeconds(0.25f);
 							            yield return Singleton<TextDisplayer>.Instance.ShowUntilInput("这种程度的寒冷还不足以将" + opposingSlotCard.Info.DisplayedNameLocalized + "冻结!",effectYOffset:-2.5f);
@@ -190,8 +185,7 @@ namespace GenshinMod
 						            }
 						            else
 						            {
-							            bool flag4 = opposingSlotCard.LacksAbility(Ability.FrozenAway);
-							            if (flag4)
+							            if (opposingSlotCard.LacksAbility(Ability.FrozenAway))
 							            {
 								            CardModificationInfo frozenAway = CreateModForFreeze(opposingSlotCard);
 								            opposingSlotCard.RemoveAbilityFromThisCard(frozenAway);
@@ -222,11 +216,9 @@ namespace GenshinMod
 	            if (card.HasAbility(Ability.FrozenAway) && card.HasAbility(Ice_cling.ability))
 	            {
 		            PlayableCard opposingSlotCard = playableCard.OpposingCard();
-		            bool flag = opposingSlotCard;
-		            if (flag)
+		            if (opposingSlotCard)
 		            {
-			            bool flag4 = opposingSlotCard.HasAbility(Ability.FrozenAway) && opposingSlotCard.HasAbility(Ice_cling.ability);
-			            if (flag4)
+			            if (opposingSlotCard.HasAbility(Ability.FrozenAway) && opposingSlotCard.HasAbility(Ice_cling.ability))
 			            {
 				            CardModificationInfo breakFreeze = CreateModBreakFreeze(opposingSlotCard);
 				            opposingSlotCard.RemoveAbilityFromThisCard(breakFreeze);
@@ -288,14 +280,12 @@ namespace GenshinMod
 					            List<CardSlot> openspots = new List<CardSlot>();
 					            foreach (CardSlot slot in slots)
 					            {
-						            bool flag = slot.Card == null;
-						            if (flag)
+						            if (slot.Card == null)
 						            {
 							            openspots.Add(slot);
 						            }
 					            }
-					            bool flag2 = openspots.Count != 0;
-					            if (flag2)
+					            if (openspots.Count != 0)
 					            {
 						            Random random = new Random();
 						            yield return new WaitForSeconds(0.3f);
@@ -312,11 +302,9 @@ namespace GenshinMod
 					            if (card.Health != 0)
 					            {
 						            PlayableCard opposingSlotCard = playableCard.OpposingCard();
-						            bool flag = opposingSlotCard;
-						            if (flag)
+						            if (opposingSlotCard)
 						            {
-							            bool flag2 = opposingSlotCard.HasTrait(Trait.Terrain);
-							            if (flag2)
+							            if (opposingSlotCard.HasTrait(Trait.Terrain))
 							            {
 								            yield return new WaitForSeconds(0.25f);
 								            yield return Singleton<TextDisplayer>.Instance.ShowUntilInput("这种程度的寒冷还不足以将" + opposingSlotCard.Info.DisplayedNameLocalized + "冻结!",effectYOffset:-2.5f);
@@ -324,8 +312,7 @@ namespace GenshinMod
 							            }
 							            else
 							            {
-								            bool flag4 = opposingSlotCard.LacksAbility(Ability.FrozenAway);
-								            if (flag4)
+								            if (opposingSlotCard.LacksAbility(Ability.FrozenAway))
 								            {
 									            CardModificationInfo frozenAway = CreateModForFreeze(opposingSlotCard);
 									            opposingSlotCard.RemoveAbilityFromThisCard(frozenAway);
@@ -364,8 +351,7 @@ namespace GenshinMod
                 slotsToAttack.Sort((x, x2) => x.Index - x2.Index);
                 foreach (CardSlot slot in slotsToAttack)
                 {
-					bool flag = slot.Card != null;
-					if (flag)
+					if (slot.Card != null)
                     {
                         GameObject bomb = Object.Instantiate(bombPrefab);
                         bomb.transform.position = playableCard.transform.position + Vector3.up * 0.1f;
@@ -576,14 +562,12 @@ namespace GenshinMod
 			            List<CardSlot> openspots = new List<CardSlot>();
 			            foreach (CardSlot slot in slots)
 			            {
-				            bool flag = slot.Card == null;
-				            if (flag)
+				            if (slot.Card == null)
 				            {
 					            openspots.Add(slot);
 				            }
 			            }
-			            bool flag2 = openspots.Count != 0;
-			            if (flag2)
+			            if (openspots.Count != 0)
 			            {
 				            Random random = new Random();
 				            yield return new WaitForSeconds(0.3f);
@@ -597,8 +581,7 @@ namespace GenshinMod
 				            slotsToAttack.Sort((x, x2) => x.Index - x2.Index);
 				            foreach (CardSlot slot in slotsToAttack)
 				            {
-					            bool flag = slot.Card != null;
-					            if (flag)
+					            if (slot.Card != null)
 					            {
 						            GameObject bomb = Object.Instantiate(bombPrefab);
 						            bomb.transform.position = playableCard.transform.position + Vector3.up * 0.1f;
@@ -639,14 +622,12 @@ namespace GenshinMod
                 foreach (CardSlot slot in slots)
                 {
 	                int shield = slot.Card != null ? slot.Card.GetTotalShields() : 0;
-                    bool flag =  slot.Card != null &&shield == 0;
-                    if (flag)
+                    if (slot.Card != null && shield == 0)
                     {
                         unshielded.Add(slot);
                     }
                 }
-	            bool flag2 = unshielded.Count != 0;
-	            if (flag2)
+	            if (unshielded.Count != 0)
 	            {
 		            Random random = new Random();
 		            PlayableCard ally = unshielded[random.Next(unshielded.Count)].Card;
