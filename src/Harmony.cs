@@ -8,7 +8,7 @@ namespace GenshinMod
 {
     // 对卡牌受伤的补丁
     [HarmonyPatch(typeof(PlayableCard), "TakeDamage")]
-    public class TakeDamagePatch : PlayableCard
+    public class TakeDamagePatch
     {
         private static void Prefix(ref PlayableCard __instance, ref int damage)
         {
