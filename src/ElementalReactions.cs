@@ -240,12 +240,12 @@ namespace GenshinMod
 
 			            yield return Singleton<TextDisplayer>.Instance.ShowUntilInput("[c:bR]感电！[c:]对所有生物造成伤害！",effectYOffset: -2.5f);
 			            List<PlayableCard> cards = new List<PlayableCard>();
-			            cards.AddRange(Singleton<BoardManager>.Instance.CardsOnBoard.FindAll(x => (x != null) != playableCard.OpponentCard && !x.Dead));
+			            cards.AddRange(Singleton<BoardManager>.Instance.CardsOnBoard.FindAll(x => x != null && x.OpponentCard != playableCard.OpponentCard && !x.Dead));
 			            if (cards.Count > 0)
 			            {
 				            for (int i = cards.Count - 1; i >= 0; i--)
 				            {
-					            if (cards[i].OpponentCard)
+					            if (cards[i].OpponentCard != playableCard.OpponentCard)
 					            {
 						            yield return ShockCard(cards[i], playableCard,playableCard.Attack,0.25);
 					            }
@@ -376,12 +376,12 @@ namespace GenshinMod
 
 		            yield return Singleton<TextDisplayer>.Instance.ShowUntilInput("[c:bR]感电！[c:]对所有生物造成伤害！",effectYOffset: -2.5f);
 		            List<PlayableCard> cards = new List<PlayableCard>();
-		            cards.AddRange(Singleton<BoardManager>.Instance.CardsOnBoard.FindAll(x => (x != null) != playableCard.OpponentCard && !x.Dead));
+		            cards.AddRange(Singleton<BoardManager>.Instance.CardsOnBoard.FindAll(x => x != null && x.OpponentCard != playableCard.OpponentCard && !x.Dead));
 		            if (cards.Count > 0)
 		            {
 			            for (int i = cards.Count - 1; i >= 0; i--)
 			            {
-				            if (cards[i].OpponentCard)
+				            if (cards[i].OpponentCard != playableCard.OpponentCard)
 				            {
 					            yield return ShockCard(cards[i], playableCard,playableCard.Attack,0.25);
 				            }

@@ -57,13 +57,16 @@ namespace GenshinMod.Tests
             Assert.False(opponents[1].HasAbility(Fire_cling.ability));
         }
 
-        [Fact]
-        public void Electro_charged_strikes_every_opponent()
+        [Theory]
+        [InlineData(true, "water", "thunder")]
+        [InlineData(false, "water", "thunder")]
+        [InlineData(false, "thunder", "water")]
+        public void Electro_charged_strikes_every_opponent(bool player, string element, string aura)
         {
-            PlayableCard attacker = Place(Dummy(2, 9), 1);
-            PlayableCard ally = Place(Dummy(0, 9), 2);
-            PlayableCard[] opponents = { WithAura(Place(Dummy(0, 9), 1, false), "thunder"), Place(Dummy(0, 9), 3, false) };
-            Run(Reactions.getgetwater(attacker, opponents[0]));
+            PlayableCard attacker = Place(Dummy(2, 9), 1, player);
+            PlayableCard ally = Place(Dummy(0, 9), 2, player);
+            PlayableCard[] opponents = { WithAura(Place(Dummy(0, 9), 1, !player), aura), Place(Dummy(0, 9), 3, !player) };
+            Run(Apply(element, attacker, opponents[0]));
             Assert.All(opponents, o => Assert.Equal(8, o.Health));
             Assert.Equal((9, 9), (ally.Health, attacker.Health));
         }
