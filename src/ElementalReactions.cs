@@ -128,7 +128,7 @@ namespace GenshinMod
             {
 	            if (card.HasAbility(Ability.FrozenAway) && card.HasAbility(Ice_cling.ability))
 	            {
-		            PlayableCard opposingSlotCard = playableCard.OpposingCard();
+		            PlayableCard opposingSlotCard = card;
 		            if (opposingSlotCard)
 		            {
 			            if (opposingSlotCard.HasAbility(Ability.FrozenAway) && opposingSlotCard.HasAbility(Ice_cling.ability))
@@ -174,7 +174,7 @@ namespace GenshinMod
 				            yield return nosigil(card, Water_cling.ability, "水元素附着");
 				            if (card.Health!=0)
 				            {
-					            PlayableCard opposingSlotCard = playableCard.OpposingCard();
+					            PlayableCard opposingSlotCard = card;
 					            if (opposingSlotCard)
 					            {
 						            if (opposingSlotCard.HasTrait(Trait.Terrain))
@@ -215,7 +215,7 @@ namespace GenshinMod
             {
 	            if (card.HasAbility(Ability.FrozenAway) && card.HasAbility(Ice_cling.ability))
 	            {
-		            PlayableCard opposingSlotCard = playableCard.OpposingCard();
+		            PlayableCard opposingSlotCard = card;
 		            if (opposingSlotCard)
 		            {
 			            if (opposingSlotCard.HasAbility(Ability.FrozenAway) && opposingSlotCard.HasAbility(Ice_cling.ability))
@@ -301,7 +301,7 @@ namespace GenshinMod
 					            yield return nosigil(card, Ice_cling.ability, "冰元素附着");
 					            if (card.Health != 0)
 					            {
-						            PlayableCard opposingSlotCard = playableCard.OpposingCard();
+						            PlayableCard opposingSlotCard = card;
 						            if (opposingSlotCard)
 						            {
 							            if (opposingSlotCard.HasTrait(Trait.Terrain))

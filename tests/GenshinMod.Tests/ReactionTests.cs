@@ -104,6 +104,13 @@ namespace GenshinMod.Tests
             PlayableCard[] opponents = { Place(Dummy(0, 9), 0, false), WithAura(Place(Dummy(0, 9), 1, false), "water"), Place(Dummy(0, 9), 2, false) };
             Run(Singleton<CombatPhaseManager>.Instance.DoCombatPhase(true));
             Assert.Equal(new[] { true, false, true }, opponents.Select(o => o.HasAbility(Water_cling.ability)));
+
+            Turns.StartGame();
+            Place(Dummy(1, 9, Adddwind.ability), 1);
+            WithAura(Place(Dummy(0, 9), 1, false), "water");
+            PlayableCard frozen = WithAura(Place(Dummy(2, 9, Ability.FrozenAway), 2, false), "ice");
+            Run(Singleton<CombatPhaseManager>.Instance.DoCombatPhase(true));
+            Assert.True(frozen.Dead);
         }
 
         [Fact]
