@@ -30,7 +30,7 @@ namespace GenshinMod
 
 		public override bool RespondsToOtherCardDealtDamage(PlayableCard attacker, int amount, PlayableCard target)
 		{
-			return true;
+			return attacker != null && attacker.OpponentCard == base.Card.OpponentCard;
 		}
 
 		public override IEnumerator OnOtherCardDealtDamage(PlayableCard attacker, int amount, PlayableCard target)

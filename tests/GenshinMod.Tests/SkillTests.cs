@@ -111,8 +111,9 @@ namespace GenshinMod.Tests
         {
             PlayableCard leishen = Place("GenshinMod_leishen", 1);
             Give(leishen, ThunderEyeSigil.ability, "Sbeyky2");
-            Place("GenshinMod_xingqiu", 2);
+            PlayableCard xingqiu = Place("GenshinMod_xingqiu", 2);
             PlayableCard target = Place(Dummy(0, 5), 2, false);
+            Assert.False(leishen.GetComponent<ThunderEyeSigil>().RespondsToOtherCardDealtDamage(target, 1, xingqiu));
 
             Run(Singleton<CombatPhaseManager>.Instance.DoCombatPhase(true));
             Assert.True(target.HasAbility(thunder_cling.ability));
